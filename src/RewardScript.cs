@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class RewardScript : MonoBehaviour
+{
+	public MyGameManager GM;
+	public UnityEngine.UI.Text HintText;
+	public UIManager UIM;
+	public GameObject HintPanel;
+	
+	
+	public void OnRewardedComplete()
+	{
+		// Revives only HERO[1]: health 50, death flags cleared, moveSpeed 2.5, fail panel tweened
+		// back.
+		GM.HERO[1].GetComponent<PlayerHealth>().CurrentHealth = 50f;
+		UIM.LevelFailPanel.GetComponent<TweenPosition>().PlayReverse();
+		print(" Completed !Show Rewarded Video");
+		GM.HERO[1].GetComponent<Animator>().SetBool("PersonDead", false);
+		UIM.TurnOnOffCanvas(true);
+		GM.HERO[1].GetComponent<HeroCtrl>().moveSpeed = 2.5f;
+		GM.HERO[1].GetComponent<PlayerHealth>().Herodie = false;
+		HintPanel.SetActive(true);
+		HintText.text = "You got Bonus Life";
+	}
+
+}
