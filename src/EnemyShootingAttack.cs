@@ -1,3 +1,4 @@
+using System.Collections;
 using CompleteProject;
 using UnityEngine;
 using UnityEngine.AI;

@@ -8,6 +8,16 @@ public class RewardScript : MonoBehaviour
 	public UIManager UIM;
 	public GameObject HintPanel;
 	
+	void Start()
+	{
+		// A watched rewarded video revives the hero.
+		ConsoliAds.onRewardedVideoCompleted += OnRewardedComplete;
+	}
+
+	void OnDestroy()
+	{
+		ConsoliAds.onRewardedVideoCompleted -= OnRewardedComplete;
+	}
 	
 	public void OnRewardedComplete()
 	{
