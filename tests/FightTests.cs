@@ -43,7 +43,9 @@ public class FightTests : SceneTest
         swing.isHittingtrue();
         EngineHost.Stay(fist, body);
         Assert.Equal(80, enemy.CurrentHealth);
-        EngineHost.Run(0.8f);
+        EngineHost.Run(0.6f);
+        Assert.True(enemy.GetComponent<NavMeshAgent>().isStopped);
+        EngineHost.Run(0.2f);
         Assert.False(enemy.GetComponent<NavMeshAgent>().isStopped);
         EngineHost.Run(2.3f);
         Assert.False(GameObject.Find("BloodSplash"));
