@@ -153,21 +153,21 @@ public class GameTests : SceneTest
         MyGameManager gm = Game(1);
         Collider hero = Body(gm.HERO[1]), area = Child(gm.Levels[0], "RestArea");
         var rest = area.GetComponent<GameRestArea>();
-        for (int i = 0; i < 2; i++)
+        for (int round = 0; round < 2; round++)
         {
+            for (int i = 0; i < 2; i++)
+            {
+                EngineHost.Enter(hero, area);
+                EngineHost.Exit(hero, area);
+                Assert.False(rest.MessageUI.activeSelf);
+            }
             EngineHost.Enter(hero, area);
-            EngineHost.Exit(hero, area);
+            Assert.True(rest.MessageUI.activeSelf);
+            Assert.Equal("AREA UNAVAILABLE/LOCKED!", rest.MessageText.text);
+            EngineHost.Run(2.1f);
             Assert.False(rest.MessageUI.activeSelf);
+            EngineHost.Exit(hero, area);
         }
-        EngineHost.Enter(hero, area);
-        Assert.True(rest.MessageUI.activeSelf);
-        Assert.Equal("AREA UNAVAILABLE/LOCKED!", rest.MessageText.text);
-        EngineHost.Run(2.1f);
-        Assert.False(rest.MessageUI.activeSelf);
-        EngineHost.Exit(hero, area);
-        EngineHost.Enter(hero, area);
-        EngineHost.Enter(hero, area);
-        Assert.False(rest.MessageUI.activeSelf);
     }
 
     [Fact]
