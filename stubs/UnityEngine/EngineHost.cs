@@ -298,8 +298,6 @@ namespace UnityEngine
             try { return m.Invoke(target, m.GetParameters().Length == 1 ? new[] { arg } : null); }
             catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
         }
-
-        internal static object Call(MonoBehaviour target, string method) => Send(target, method);
     }
 
     public class YieldInstruction { }
@@ -356,7 +354,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) => Console.WriteLine(message);
         public static void LogWarning(object message) => Console.WriteLine(message);
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
@@ -405,7 +402,7 @@ namespace UnityEngine
                 if (hit && !inside && near <= best)
                 {
                     best = near;
-                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * near, distance = near, collider = c };
+                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * near, collider = c };
                 }
             }
             return hitInfo.collider != null;

@@ -120,13 +120,13 @@ namespace UnityEngine
         public static void print(object message) => Console.WriteLine(message);
 
         public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartRoutine(this, routine);
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)EngineHost.Call(this, methodName));
+        public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)EngineHost.Send(this, methodName));
         public void Invoke(string methodName, float time) => StartCoroutine(InvokeAfter(methodName, time));
 
         IEnumerator InvokeAfter(string methodName, float time)
         {
             yield return new WaitForSeconds(time);
-            EngineHost.Call(this, methodName);
+            EngineHost.Send(this, methodName);
         }
     }
 
