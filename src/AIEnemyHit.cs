@@ -13,10 +13,6 @@ public class AIEnemyHit : MonoBehaviour
     public void Attack()
     {
         GetComponent<Animator>().SetTrigger("Attack");
-        PlayerHealth targetHealth = GetComponent<NavAgentMove>().FollowObject.GetComponent<PlayerHealth>();
-        if (targetHealth)
-        {
-            targetHealth.TakeDamage(Damage);
-        }
+        GetComponent<NavAgentMove>().FollowObject.GetComponent<PlayerHealth>().TakeDamage(Damage);
     }
 }
