@@ -176,11 +176,7 @@ namespace UnityEngine
         internal static void Deactivate(GameObject go)
         {
             foreach (Behaviour b in Tree(new[] { go }, false).SelectMany(g => g.components).OfType<Behaviour>())
-                if (b.enabledSent)
-                {
-                    b.enabledSent = false;
-                    Send(b, "OnDisable");
-                }
+                b.enabledSent = false;
             routines.RemoveAll(r => r.owner.destroyed || !r.owner.gameObject.activeInHierarchy);
         }
 

@@ -106,11 +106,8 @@ namespace UnityEngine
                     enabledSent = true;
                     EngineHost.Send(this, "OnEnable");
                 }
-                else if (!value && enabledSent)
-                {
+                else if (!value)
                     enabledSent = false;
-                    EngineHost.Send(this, "OnDisable");
-                }
             }
         }
     }
