@@ -118,9 +118,8 @@ public class EnemyShootingAttack : MonoBehaviour
 		if(!playerInRange) print("Player not in Range");
 
 
-		// Adds one frame's delta per one-second tick. At 60 fps, reaching timeBetweenAttacks of
-		// 0.5 takes about 30 ticks.
-		timer += Time.deltaTime;
+		// Adds the one second that this tick waited.
+		timer += 1f;
 
 
 		// ... and the player has health to lose...

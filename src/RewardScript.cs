@@ -21,9 +21,10 @@ public class RewardScript : MonoBehaviour
 	
 	public void OnRewardedComplete()
 	{
-		// Revives only HERO[1]: health 50, death flags cleared, moveSpeed 2.5, fail panel tweened
-		// back.
+		// Revives only HERO[1]: health and slider 50, death flags cleared, moveSpeed 2.5, fail
+		// panel tweened back.
 		GM.HERO[1].GetComponent<PlayerHealth>().CurrentHealth = 50f;
+		GM.HERO[1].GetComponent<PlayerHealth>().PlayerSlider.value = 50f;
 		UIM.LevelFailPanel.GetComponent<TweenPosition>().PlayReverse();
 		print(" Completed !Show Rewarded Video");
 		GM.HERO[1].GetComponent<Animator>().SetBool("PersonDead", false);

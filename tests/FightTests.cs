@@ -156,7 +156,6 @@ public class FightTests : SceneTest
         gm.HERO[1].transform.position = new Vector3(60, 0, 20);
         gunman.transform.position = gm.HERO[1].transform.position + new Vector3(0, 0, 6);
         var attack = gunman.GetComponentInRange();
-        attack.timeBetweenAttacks = 0.01f;
         var health = gm.HERO[1].GetComponent<PlayerHealth>();
         var agent = gunman.GetComponent<NavMeshAgent>();
         var animator = gunman.GetComponent<Animator>();
