@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
 
-/// <summary>J8 to J14: melee, weapons, guns, enemies, the hero's health and civilians, from scene 1.</summary>
+/// <summary>Melee, weapons, guns, enemies, the hero's health and civilians, from scene 1.</summary>
 public class FightTests : SceneTest
 {
     static MyEnemyAI Spawned(string name) => UnityEngine.Object.FindObjectsOfType<MyEnemyAI>().First(e => e.name == name);

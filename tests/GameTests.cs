@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J6, J7, J16 to J22: level flow, cars, rewarded video and effects, from scene 1.</summary>
+/// <summary>Level flow, cars, rewarded video and effects, from scene 1.</summary>
 public class GameTests : SceneTest
 {
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J1 to J5: the main menu and level selection, from scene 0.</summary>
+/// <summary>The main menu and level selection, from scene 0.</summary>
 public class MenuTests : SceneTest
 {
     [Fact]
