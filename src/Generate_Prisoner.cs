@@ -25,11 +25,8 @@ public class Generate_Prisoner : MonoBehaviour
 
     public GameObject Boss;
 
-    private GameObject prisoner;
     private GameObject Police;
     private GameObject GunPrisoner;
-    private GameObject MaleM;
-    private GameObject FemaleM;
 
     public int prisonersCount;
     public int DeadCount;
@@ -44,8 +41,8 @@ public class Generate_Prisoner : MonoBehaviour
 
     void Awake()
     {
-        GM = FindObjectOfType<MyGameManager>().GetComponent<MyGameManager>();
-        UIM = FindObjectOfType<UIManager>().GetComponent<UIManager>();
+        GM = FindObjectOfType<MyGameManager>();
+        UIM = FindObjectOfType<UIManager>();
     }
 
 
@@ -67,7 +64,7 @@ public class Generate_Prisoner : MonoBehaviour
             float distPlayer = Vector3.Distance(GM.HERO[1].transform.position, IA.transform.position);
             if (distPlayer < enemydistance)
             {
-                IA.GetComponent<NavAgentMove>().FollowObject = GM.HERO[1];
+                IA.FollowObject = GM.HERO[1];
             }
 
             print("Distance:  " + distPlayer);
@@ -164,8 +161,7 @@ public class Generate_Prisoner : MonoBehaviour
     IEnumerator AssignPos(int i)
     {
         yield return new WaitForSeconds(0f);
-        prisoner = EnemyHand;        
-        Instantiate(prisoner, PrisPos[i].transform.position, PrisPos[i].transform.rotation);
+        Instantiate(EnemyHand, PrisPos[i].transform.position, PrisPos[i].transform.rotation);
         i += 1;
 
 
@@ -176,8 +172,7 @@ public class Generate_Prisoner : MonoBehaviour
     IEnumerator AssignMenPosition(int i)
     {
         yield return new WaitForSeconds(0f);
-        MaleM = EnemySword;
-        Instantiate(MaleM, MenPos[i].transform.position, MenPos[i].transform.rotation);
+        Instantiate(EnemySword, MenPos[i].transform.position, MenPos[i].transform.rotation);
         i += 1;
 
 
@@ -188,8 +183,7 @@ public class Generate_Prisoner : MonoBehaviour
     IEnumerator AssignFemalePosition(int i)
     {
         yield return new WaitForSeconds(0f);
-        FemaleM = Boss;
-        Instantiate(FemaleM, FemalePos[i].transform.position, FemalePos[i].transform.rotation);
+        Instantiate(Boss, FemalePos[i].transform.position, FemalePos[i].transform.rotation);
         i += 1;
         if (i < FemalePos.Length)
             StartCoroutine(AssignFemalePosition(i));
