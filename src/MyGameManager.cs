@@ -57,8 +57,8 @@ public class MyGameManager : MonoBehaviour {
 
         if (isActive && CurrentCar == null)
         {
-            HERO[1].transform.position = StartPoint.transform.position; // Set The Hero position to the start point for the new level
-            HERO[1].transform.rotation = StartPoint.transform.rotation;
+            HERO[1].transform.position = StartPoint.position; // Set The Hero position to the start point for the new level
+            HERO[1].transform.rotation = StartPoint.rotation;
         }
 
         if (isActive)
@@ -203,7 +203,6 @@ public class MyGameManager : MonoBehaviour {
 
         CurrentLevel = PlayerPrefs.GetInt("CurrentLevel");
  
-        CurrentLevel = CurrentLevel;
         Levels[CurrentLevel - 1].SetActive(true); //Setting Level active according to the current level.
         print("This is Current Level Number" + CurrentLevel );
 
@@ -251,8 +250,8 @@ public class MyGameManager : MonoBehaviour {
             SetHero(true);
             MiniMap.GetComponent<bl_MiniMap>().m_Target = HERO[1];
             // The current car must have a StartPoint child, where the hero reappears.
-            HERO[1].transform.position = CurrentCar.transform.FindChild("StartPoint").gameObject.transform.position;
-            HERO[1].transform.rotation = CurrentCar.transform.FindChild("StartPoint").gameObject.transform.rotation;
+            HERO[1].transform.position = CurrentCar.transform.FindChild("StartPoint").position;
+            HERO[1].transform.rotation = CurrentCar.transform.FindChild("StartPoint").rotation;
             HERO[1].GetComponent<HeroCtrl>().moveSpeed = 1.6f;
             CurrentCar.GetComponent<Rigidbody>().isKinematic = true;//Declaring it Kinematic for the effect that on disabling the final VehicleController script and hence the Player can not move the Car.
             CurrentCar.GetComponent<EVP.VehicleAudio>().enabled = false;
@@ -315,7 +314,7 @@ public class MyGameManager : MonoBehaviour {
     {
         try
         {
-            IPHostEntry i = Dns.GetHostEntry("www.google.com");
+            Dns.GetHostEntry("www.google.com");
             return true;
         }
         catch
