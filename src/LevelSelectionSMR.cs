@@ -48,12 +48,12 @@ public class LevelSelectionSMR : MonoBehaviour
             if (i + 1 <= UnlockedLevel)
             {
                 LevelBtnParent.transform.GetChild(i).gameObject.GetComponent<UnityEngine.UI.Button>().interactable = true;
-                LevelBtnParent.transform.GetChild(i).gameObject.transform.GetChild(0).gameObject.SetActive(false);
+                LevelBtnParent.transform.GetChild(i).GetChild(0).gameObject.SetActive(false);
             }
             else
             {
                 LevelBtnParent.transform.GetChild(i).gameObject.GetComponent<UnityEngine.UI.Button>().interactable = false;
-                LevelBtnParent.transform.GetChild(i).gameObject.transform.GetChild(0).gameObject.SetActive(true);
+                LevelBtnParent.transform.GetChild(i).GetChild(0).gameObject.SetActive(true);
             }
         }
 

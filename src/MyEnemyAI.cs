@@ -33,7 +33,7 @@ public class MyEnemyAI : MonoBehaviour {
         animator = GetComponent<Animator>();
         nma = GetComponent<UnityEngine.AI.NavMeshAgent>();
 
-        if (transform.gameObject.tag == "Boss")
+        if (gameObject.tag == "Boss")
         {
             print("Boss Aagayaa!");
             CurrentHealth = 300;
@@ -94,7 +94,7 @@ public class MyEnemyAI : MonoBehaviour {
         {
             DieEnemy();
 
-            HealthBar.transform.parent.transform.gameObject.SetActive(false);
+            HealthBar.transform.parent.gameObject.SetActive(false);
             print("Maar dala" + CurrentHealth);
             animator.SetBool("Pistol", false);
             animator.SetBool("PersonDead", true);
