@@ -33,10 +33,10 @@ public class PlayerAI : MonoBehaviour
         Vector3 effectPosition = new Vector3(col.transform.position.x, col.transform.position.y + 1, col.transform.position.z); // Set the position of the blood
         // Integer Random.Range excludes the upper bound and picks 0, 1 or 2, so particlesList and
         // soundList need at least three entries.
-        GameObject blood = _particleList.GetComponent<AssignPArticleList>().particlesList[UnityEngine.Random.Range(0, 3)].gameObject;
+        GameObject blood = _particleList.GetComponent<AssignPArticleList>().particlesList[UnityEngine.Random.Range(0, 3)];
         GameObject bloodEffect2 = _particleList.GetComponent<AssignPArticleList>().bloodParticle;
-        GameObject bloodParticle = (GameObject)Instantiate(blood, effectPosition, col.transform.rotation);
-        GameObject bloodParticle2 = (GameObject)Instantiate(bloodEffect2, effectPosition, col.transform.rotation);
+        GameObject bloodParticle = Instantiate(blood, effectPosition, col.transform.rotation);
+        GameObject bloodParticle2 = Instantiate(bloodEffect2, effectPosition, col.transform.rotation);
         _particleList.GetComponent<AssignPArticleList>().HitSound.clip = _particleList.GetComponent<AssignPArticleList>().soundList[UnityEngine.Random.Range(0, 3)];
         _particleList.GetComponent<AssignPArticleList>().HitSound.Play();
         Destroy(bloodParticle, 3f);
