@@ -65,7 +65,7 @@ public class MyEnemyAI : MonoBehaviour {
 
         // Exact comparison. With 20 damage per hit, a normal enemy matches only before its first
         // hit. A boss starting at 300 matches after ten hits.
-        if(CurrentHealth == 100)
+        if(CurrentHealth == maxhealth)
         {
             GM.GP.SetEnemyTarget(4);
 
@@ -84,8 +84,8 @@ public class MyEnemyAI : MonoBehaviour {
             StartCoroutine(SetHit());
             animator.SetTrigger("GetHit");
             CurrentHealth -= Damage;
-            // Scale is health over 100, e.g. 80 health gives a y scale of 0.8.
-            HealthBar.transform.localScale = new Vector3(1f, CurrentHealth / 100 ,1f);
+            // Scale is health over maxhealth, 100, so 80 health gives a y scale of 0.8.
+            HealthBar.transform.localScale = new Vector3(1f, CurrentHealth / maxhealth ,1f);
         }
 
         // Checked outside the cooldown branch, so repeat calls on a dead enemy run this block
