@@ -187,11 +187,11 @@ public class MainMenuController : MonoBehaviour
 
     #region ExitApp
 
-    public void AppExitClicked(string senderPAram)
+    public void AppExitClicked(string senderParam)
     {
         // "popup" shows an interstitial and the confirmation, "Yes" quits, "No" hides it, and any
         // other value does nothing.
-        switch (senderPAram)
+        switch (senderParam)
         {
             case "popup":
                 if (ConsoliAds.Instance)
